@@ -1,0 +1,64 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+using NativeCrackDetector = dic.ICrackDetector;
+
+namespace DigitalImageCorrelation
+{
+		public unsafe partial class BaseCrackDetector : IDisposable
+		{
+				private NativeCrackDetector* m_native;
+
+				internal BaseCrackDetector(NativeCrackDetector* instance)
+				{
+					if (instance == null)
+					{
+						throw new ArgumentNullException("instance");
+					}
+					m_native = instance;
+				}
+				internal NativeCrackDetector* GetNative()
+				{
+					NativeCrackDetector* value = m_native;
+					if (value == null)
+					{
+						throw new ObjectDisposedException("BaseCrackDetector");
+					}
+					return value;
+				}
+				private void ReleaseNative()
+				{
+					if (m_native != null)
+					{
+						DisposeUnmanagedResources();
+						IsDisposed = true;
+					}
+				}
+
+				public bool IsDisposed { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
+
+				public bool IsFinilized { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
+
+				[HandleProcessCorruptedStateExceptions]
+				protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+				{
+					if (disposing)
+					{
+						ReleaseNative();
+					}
+					else
+					{
+						DisposeUnmanagedResources();
+					}
+				}
+
+				public void Dispose()
+				{
+					Dispose(true);
+					GC.SuppressFinalize(this);
+					GC.KeepAlive(this);
+				}
+
+		}
+}

@@ -1,0 +1,6 @@
+namespace DigitalImageCorrelation
+{
+    public class DeformationComputer
+    {
+    }
+}

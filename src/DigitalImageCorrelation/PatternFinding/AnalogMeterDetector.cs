@@ -1,0 +1,9 @@
+namespace DigitalImageCorrelation.PatternFinding
+{
+	public class AnalogMeterDetector
+	{
+		public AnalogMeterDetector()
+		{
+		}
+	}
+}

@@ -1,0 +1,77 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+
+using Sobriety.Geometry;
+using dic;
+
+namespace DigitalImageCorrelation.PatternFinding
+{
+    /// <summary>
+    /// Represents a finder for circle markers.
+    /// </summary>
+    public partial class CircleMarkerFinder : IPatternFinder, IDisposable
+    {
+        internal unsafe PatternFinder* m_native;
+
+        unsafe CircleMarkerFinder(PatternFinder* instance)
+        {
+            if (instance == null)
+                throw new ArgumentNullException("instance");
+
+            m_native = instance;
+        }
+
+        unsafe PatternFinder* GetNative()
+        {
+            var ptr = m_native;
+            if (ptr == null)
+                throw new ObjectDisposedException("CircleMarkerFinder");
+
+            return ptr;
+        }
+
+        unsafe void FreeResources()
+        {
+            if (m_native != null)
+            {
+                Free();
+                IsDisposed = true;
+            }
+        }
+
+        #region IDisposable pattern
+
+        /// <summary>
+        /// Indicates if the object has been disposed.
+        /// </summary>
+        public bool IsDisposed { get; set; }
+
+        /// <summary>
+        /// Indicates if the object has been finilized.
+        /// </summary>
+        public bool IsFinilized { get; set; }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                FreeResources();
+            }
+            else
+            {
+                Free();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+            GC.KeepAlive(this);
+        }
+
+        #endregion
+    }
+}

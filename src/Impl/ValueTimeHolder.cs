@@ -1,0 +1,10 @@
+using System.Runtime.CompilerServices;
+using System.Security;
+
+namespace Impl
+{
+    internal struct ValueTimeHolder
+    {
+        public static SpectrumAnalysis.ValueTimePair DefaultValueTime;
+    }
+}

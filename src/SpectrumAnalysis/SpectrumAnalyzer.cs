@@ -1,0 +1,72 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Runtime.ConstrainedExecution;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Security.Permissions;
+
+namespace SpectrumAnalysis
+{
+    using SpectrumAnalysis_native;
+    
+    public partial class SpectrumAnalyzer : IDisposable
+    {
+        private unsafe SpectrumAnalysis_native.SpectrumAnalyzer* m_native;
+
+        /// <summary>Destructor implementation.</summary>
+        private void ReferenceToDestructorMethod()
+        {
+	        this.bvw();
+        }
+
+        /// <summary>
+        /// Gets the highest measured frequency.
+        /// </summary>
+        public unsafe double MaxMeasuredFrequency { get {
+            var self = this.m_native;
+	        var returnValue = Module1.bca(self);
+	        GC.KeepAlive(this);
+	        return returnValue;
+        } }
+
+        /// <summary>
+        /// Gets the lowest measured frequency.
+        /// </summary>
+        public unsafe double MinMeasuredFrequency { get {
+            var self = this.m_native;
+	        var returnValue = Module1.bbz(self);
+	        GC.KeepAlive(this);
+	        return returnValue;
+        } }
+
+        /// <summary>
+        /// Gets the step between measured frequencies.
+        /// </summary>
+        public unsafe double MeasuredFrequenciesStep { get {
+            var self = this.m_native;
+	        var returnValue = Module1.bby(self);
+	        GC.KeepAlive(this);
+	        return returnValue;
+        } }
+
+        /// <summary>Dispose method called from Dispose() or destructor.</summary>
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            this.ReferenceToDestructorMethod();
+        }
+
+        /// <summary>Finalizes and tears down the C++ instance managed by an instance of the
+        /// SpectrumAnalysis.SpectrumAnalyzer class.
+        /// </summary>
+        public void Dispose()
+        {
+	        this.Dispose(true);
+	        GC.SuppressFinalize(this);
+	        GC.KeepAlive(this);
+        }
+    }
+}

@@ -1,0 +1,148 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+
+using global::SpectrumAnalysis_native;
+
+namespace SpectrumAnalysis
+{
+    /// <summary>
+    /// Represents a settings used by spectrum analyzer.
+    /// </summary>
+    public partial class SpectrumAnalyzerSettings : SignalAnalyzerSettings
+    {
+        internal unsafe global::SpectrumAnalysis_native.SpectrumAnalyzerSettings* m_nativeSpectrumSettings;
+
+        public unsafe SpectrumAnalyzerSettings()
+        {
+            var flag = false;
+            try
+            {
+                m_nativeSpectrumSettings = (global::SpectrumAnalysis_native.SpectrumAnalyzerSettings*)m_native;
+                flag = true;
+            }
+            finally
+            {
+                if (!flag)
+                {
+                    base.Dispose(true);
+                }
+            }
+        }
+
+        public SpectrumAnalyzerSettings Clone()
+        {
+            var result = new SpectrumAnalyzerSettings();
+            if (DataLength != 0)
+            {
+                result.DataLength = DataLength;
+            }
+            result.TimeStep = TimeStep;
+            result.WindowSize = WindowSize;
+            result.DataStep = DataStep;
+            result.DataStart = DataStart;
+            result.WindowType = WindowType;
+            result.Method = Method;
+            GC.KeepAlive(this);
+            return result;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Equals(object obj)
+        {
+            if (obj != null)
+            {
+                var type = obj.GetType();
+                if (GetType() == type)
+                {
+                    var spectrumAnalyzerSettings = (SpectrumAnalyzerSettings)obj;
+                    if (base.Equals(spectrumAnalyzerSettings) &&
+                        WindowType == spectrumAnalyzerSettings.WindowType &&
+                        Method == spectrumAnalyzerSettings.Method)
+                    {
+                        return true;
+                    }
+                    return false;
+                }
+            }
+            GC.KeepAlive(this);
+            return false;
+        }
+
+        public override int GetHashCode()
+        {
+            return Method.GetHashCode() * 7 +
+                WindowType.GetHashCode() * 5 +
+                base.GetHashCode() * 3 + 11;
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    FreeResources();
+                    return;
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            try
+            {
+                Free();
+            }
+            finally
+            {
+                base.Dispose(false);
+            }
+        }
+
+        unsafe internal override global::SpectrumAnalysis_native.SignalAnalyzerSettings* createNative()
+        {
+            var value = (global::SpectrumAnalysis_native.SpectrumAnalyzerSettings*)NativeModule.@new(32UL);
+            var flag = false;
+            global::SpectrumAnalysis_native.SpectrumAnalyzerSettings* result;
+            try
+            {
+                if (value != null)
+                {
+                    result = NativeModule.ConstructSpectrumAnalyzerSettings(value);
+                    flag = true;
+                }
+                else
+                {
+                    result = null;
+                    flag = true;
+                }
+            }
+            finally
+            {
+                if (!flag)
+                {
+                    NativeModule.delete(value, 32UL);
+                }
+            }
+            return (global::SpectrumAnalysis_native.SignalAnalyzerSettings*)result;
+        }
+
+        unsafe internal override void cleanUp()
+        {
+            NativeModule.delete(m_nativeSpectrumSettings, 32UL);
+            GC.KeepAlive(this);
+        }
+
+        void FreeResources()
+        {
+            Free();
+        }
+
+        void Free()
+        {
+            return;
+        }
+    }
+}
