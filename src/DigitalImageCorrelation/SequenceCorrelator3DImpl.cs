@@ -40,6 +40,16 @@ namespace DigitalImageCorrelation
 
         public bool IsFinilized { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)] set; }
 
+        private void DisposeUnmanagedResources()
+        {
+            if (m_native != null)
+            {
+                Module1.delete(m_native, 8uL);
+            }
+            m_native = null;
+            IsFinilized = true;
+        }
+
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {

@@ -50,6 +50,17 @@ namespace DigitalImageCorrelation
             IsFinilized = true;
         }
 
+        public Sobriety.Geometry.Point3<float> MapPoint(Sobriety.Geometry.Point3<float> point)
+        {
+            double* m = GetNative()->Transform;
+            var result = new Sobriety.Geometry.Point3<float>(
+                (float)(m[0] * point.X + m[1] * point.Y + m[2] * point.Z + m[3]),
+                (float)(m[4] * point.X + m[5] * point.Y + m[6] * point.Z + m[7]),
+                (float)(m[8] * point.X + m[9] * point.Y + m[10] * point.Z + m[11]));
+            GC.KeepAlive(this);
+            return result;
+        }
+
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {

@@ -233,6 +233,28 @@ namespace DigitalImageCorrelation.Calibrations
 		}
 
 		/// <summary>
+		/// Factory method for constructing a <see cref="GridFinder"/> instance.
+		/// </summary>
+		/// <param name="type">The grid type to use for grid finding.</param>
+		/// <param name="method">The method to use for grid finding.</param>
+		/// <param name="gridSpacing">The grid spacing of e.g. the printed checkerboard grid.</param>
+		/// <param name="gridSize">Size of the grid to display.</param>
+		/// <param name="tryHarder">If true a longer computation is executed to make gridfinding more reliable.</param>
+		/// <param name="debug">The last setting of the native grid finder factory.</param>
+		internal static unsafe GridFinder Create (GridFinderType type, GridFindingMethod method, float gridSpacing, Size2<int> gridSize, bool tryHarder, bool debug)
+		{
+			std.NativeGridFinderFactory factory;
+			factory.Type = (byte)type;
+			factory.Method = (byte)method;
+			factory.TryHarder = tryHarder;
+			factory.Debug = debug;
+			factory.GridSpacing = gridSpacing;
+			factory.GridWidth = gridSize.Width;
+			factory.GridHeight = gridSize.Height;
+			return new GridFinder (&factory);
+		}
+
+		/// <summary>
 		/// Releases the wrapped native instance.
 		/// </summary>
 		/// <remarks>
@@ -902,6 +924,12 @@ namespace DigitalImageCorrelation.Calibrations
 		/// The reprojection error in pixels.
 		/// </remarks>
 		public readonly double ReprojectionError;
+
+		internal unsafe CalibrationProperties (dic.CalibrationProperties* properties)
+		{
+			NumberOfTargetPositions = properties->NumberOfTargetPositions;
+			ReprojectionError = properties->ReprojectionError;
+		}
 
 		/// <summary>
 		/// Returns a <see cref="System.String" /> that represents this instance.

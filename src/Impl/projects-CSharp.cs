@@ -209,3 +209,60 @@ namespace DigitalImageCorrelation.Calibrations
 	}
 
 }
+
+namespace DigitalImageCorrelation
+{
+	internal class TargetViewsWrapper : IDisposable
+	{
+		private unsafe std.NativeTargetViews* m_native;
+		public unsafe TargetViewsWrapper (std.NativeTargetViews* nativePtr)
+		{
+			if (nativePtr == null)
+				throw new ArgumentNullException ();
+			m_native = nativePtr;
+			GC.KeepAlive (this);
+		}
+
+		public unsafe std.NativeTargetViews* GetNative ()
+		{
+			std.NativeTargetViews* nptr = m_native;
+			if (nptr == null)
+				throw new ObjectDisposedException("Wrapped native instance was already deleted.");
+			return nptr;
+		}
+
+		private unsafe void NativeFinalize ()
+		{
+			std.NativeTargetViews* _nptr0;
+
+			_nptr0 = m_native;
+			if (_nptr0 != (null))
+			{
+				Module1.@delete ((void*)_nptr0, 16ul);
+			}
+			m_native = (null);
+		}
+
+		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
+		protected virtual unsafe void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		{
+			if (A_0)
+			{
+				if (m_native != null)
+				{
+					this.NativeFinalize ();
+				}
+			}
+			else
+			{
+				this.NativeFinalize ();
+			}
+		}
+		public void Dispose ()
+		{
+			this.Dispose ((true));
+			GC.SuppressFinalize (this);
+			GC.KeepAlive (this);
+		}
+	}
+}

@@ -59,8 +59,8 @@ namespace SpectrumAnalysis
             global::SpectrumAnalysis_native.FrequencySpectrum* ptr;
             if ((ptr = m_native) != null)
             {
-                NativeModule.DestroyElementVector((ElementVector*)ptr);
-                NativeModule.delete(ptr, 32UL);
+                Module1.DestroyElementVector((ElementVector*)ptr);
+                Module1.delete(ptr, 32UL);
             }
             m_native = null;
             IsFinilized = true;
@@ -73,7 +73,7 @@ namespace SpectrumAnalysis
         {
             get
             {
-                var elements = NativeModule.GetElements((ElementVector*)m_native);
+                var elements = Module1.GetElements((ElementVector*)m_native);
                 GC.KeepAlive(this);
                 return elements;
             }

@@ -54,7 +54,7 @@ namespace SpectrumAnalysis
         {
             var ptr = m_native;
             if (ptr != null)
-                NativeModule.delete(ptr, 24UL);
+                Module1.delete(ptr, 24UL);
             m_native = null;
             IsFinilized = true;
         }

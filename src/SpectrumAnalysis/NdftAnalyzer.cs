@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 
-using VC;
+using vc;
 
 using global::SpectrumAnalysis_native;
 
@@ -50,6 +50,15 @@ namespace SpectrumAnalysis
                 IsDisposed = true;
             }
 
+        }
+
+        unsafe void Free()
+        {
+            var ptr = m_native;
+            if (ptr != null)
+                Module1.delete(ptr, ptr->Size);
+            m_native = null;
+            IsFinilized = true;
         }
 
         #region IDisposable pattern

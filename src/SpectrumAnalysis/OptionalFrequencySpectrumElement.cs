@@ -56,7 +56,7 @@ namespace SpectrumAnalysis
         {
             var ptr = m_native;
             if (ptr != null)
-                NativeModule.delete(ptr, 40UL);
+                Module1.delete(ptr, 40UL);
             m_native = null;
             IsFinilized = true;
         }

@@ -6,9 +6,6 @@ using global::SpectrumAnalysis_native;
 
 namespace SpectrumAnalysis
 {
-    public delegate void Del(double value0);
-    public delegate void Del2(int value0);
-
     /// <summary>
     /// Represents a settings used by signal analyzer.
     /// </summary>
@@ -108,6 +105,84 @@ namespace SpectrumAnalysis
                 GC.KeepAlive(this);
                 return result;
             }
+
+            set
+            {
+                var previousValue = TimeStep;
+                if (value != previousValue)
+                {
+                    m_native->TimeStep = value;
+                    raise_TimeStepChanged(previousValue);
+                }
+                GC.KeepAlive(this);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets number of samples in the analysed window.
+        /// </summary>
+        public unsafe int WindowSize
+        {
+            get
+            {
+                var result = m_native->WindowSize;
+                GC.KeepAlive(this);
+                return result;
+            }
+
+            set
+            {
+                var previousValue = WindowSize;
+                if (value != previousValue)
+                {
+                    m_native->WindowSize = value;
+                    raise_WindowSizeChanged(previousValue);
+                }
+                GC.KeepAlive(this);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets step between analysed samples.
+        /// </summary>
+        public unsafe int DataStep
+        {
+            get
+            {
+                var result = m_native->DataStep;
+                GC.KeepAlive(this);
+                return result;
+            }
+
+            set
+            {
+                m_native->DataStep = value;
+                GC.KeepAlive(this);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets index of the first analysed sample.
+        /// </summary>
+        public unsafe int DataStart
+        {
+            get
+            {
+                var result = m_native->DataStart;
+                GC.KeepAlive(this);
+                return result;
+            }
+
+            set
+            {
+                var previousValue = DataStart;
+                if (value != previousValue)
+                {
+                    m_native->DataStart = value;
+                    raise_DataStartChanged(previousValue);
+                }
+                GC.KeepAlive(this);
+            }
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -171,14 +246,14 @@ namespace SpectrumAnalysis
 
         unsafe internal virtual global::SpectrumAnalysis_native.SignalAnalyzerSettings* createNative()
         {
-            var value = (global::SpectrumAnalysis_native.SignalAnalyzerSettings*)NativeModule.@new(24UL);
+            var value = (global::SpectrumAnalysis_native.SignalAnalyzerSettings*)Module1.@new(24UL);
             var flag = false;
             global::SpectrumAnalysis_native.SignalAnalyzerSettings* result;
             try
             {
                 if (value != null)
                 {
-                    result = NativeModule.ConstructSignalAnalyzerSettings(value);
+                    result = Module1.ConstructSignalAnalyzerSettings(value);
                     flag = true;
                 }
                 else
@@ -191,7 +266,7 @@ namespace SpectrumAnalysis
             {
                 if (!flag)
                 {
-                    NativeModule.delete(value, 24UL);
+                    Module1.delete(value, 24UL);
                 }
             }
             GC.KeepAlive(this);
@@ -210,7 +285,7 @@ namespace SpectrumAnalysis
 
         unsafe internal virtual void cleanUp()
         {
-            NativeModule.delete(m_native, 24UL);
+            Module1.delete(m_native, 24UL);
             GC.KeepAlive(this);
         }
     }

@@ -16,6 +16,43 @@ namespace SpectrumAnalysis
     {
         private unsafe SpectrumAnalysis_native.SpectrumAnalyzer* m_native;
 
+        /// <summary>
+        /// Creates an analyzer that works with the given settings.
+        /// </summary>
+        /// <param name="settings">The settings used by the spectrum analyzer.</param>
+        public unsafe SpectrumAnalyzer(SpectrumAnalyzerSettings settings)
+        {
+            var value = (SpectrumAnalysis_native.SpectrumAnalyzer*)Module1.@new(144ul);
+            bool success = false;
+            try
+            {
+                if (value != null)
+                {
+                    m_native = Module1.ConstructSpectrumAnalyzer(value, settings.m_nativeSpectrumSettings);
+                }
+                success = true;
+            }
+            finally
+            {
+                if (!success)
+                {
+                    Module1.delete(value, 144ul);
+                }
+            }
+            GC.KeepAlive(settings);
+        }
+
+        /// <summary>Releases the C++ instance once.</summary>
+        private unsafe void bvw()
+        {
+            var ptr = this.m_native;
+            if (ptr != null)
+            {
+                Module1.delete(ptr, 144ul);
+            }
+            this.m_native = null;
+        }
+
         /// <summary>Destructor implementation.</summary>
         private void ReferenceToDestructorMethod()
         {

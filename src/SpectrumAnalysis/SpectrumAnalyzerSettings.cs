@@ -30,6 +30,44 @@ namespace SpectrumAnalysis
             }
         }
 
+        /// <summary>
+        /// Gets or sets type of the window function.
+        /// </summary>
+        public unsafe WindowFunctionType WindowType
+        {
+            get
+            {
+                var result = m_nativeSpectrumSettings->WindowType;
+                GC.KeepAlive(this);
+                return result;
+            }
+
+            set
+            {
+                m_nativeSpectrumSettings->WindowType = value;
+                GC.KeepAlive(this);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets method of the spectrum computation.
+        /// </summary>
+        public unsafe ComputationMethod Method
+        {
+            get
+            {
+                var result = m_nativeSpectrumSettings->Method;
+                GC.KeepAlive(this);
+                return result;
+            }
+
+            set
+            {
+                m_nativeSpectrumSettings->Method = value;
+                GC.KeepAlive(this);
+            }
+        }
+
         public SpectrumAnalyzerSettings Clone()
         {
             var result = new SpectrumAnalyzerSettings();
@@ -103,14 +141,14 @@ namespace SpectrumAnalysis
 
         unsafe internal override global::SpectrumAnalysis_native.SignalAnalyzerSettings* createNative()
         {
-            var value = (global::SpectrumAnalysis_native.SpectrumAnalyzerSettings*)NativeModule.@new(32UL);
+            var value = (global::SpectrumAnalysis_native.SpectrumAnalyzerSettings*)Module1.@new(32UL);
             var flag = false;
             global::SpectrumAnalysis_native.SpectrumAnalyzerSettings* result;
             try
             {
                 if (value != null)
                 {
-                    result = NativeModule.ConstructSpectrumAnalyzerSettings(value);
+                    result = Module1.ConstructSpectrumAnalyzerSettings(value);
                     flag = true;
                 }
                 else
@@ -123,7 +161,7 @@ namespace SpectrumAnalysis
             {
                 if (!flag)
                 {
-                    NativeModule.delete(value, 32UL);
+                    Module1.delete(value, 32UL);
                 }
             }
             return (global::SpectrumAnalysis_native.SignalAnalyzerSettings*)result;
@@ -131,7 +169,7 @@ namespace SpectrumAnalysis
 
         unsafe internal override void cleanUp()
         {
-            NativeModule.delete(m_nativeSpectrumSettings, 32UL);
+            Module1.delete(m_nativeSpectrumSettings, 32UL);
             GC.KeepAlive(this);
         }
 

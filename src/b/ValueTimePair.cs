@@ -332,7 +332,8 @@ namespace SpectrumAnalysis_native
     [NativeCppClass, StructLayout(LayoutKind.Sequential, Size=40)]
 	struct AdvancedNdftAnalyzer
     {
-        long storage;
+        public NdftAnalyzer Base;
+        public int NumberOfAnalyzedPhases;
     }
 
     [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 32)]
@@ -350,7 +351,10 @@ namespace SpectrumAnalysis_native
     [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
 	struct NdftAnalyzer
     {
-        long storage;
+        /// <summary>
+        /// Byte count of the whole analyzer, which releasing it through this base needs.
+        /// </summary>
+        public ulong Size;
     }
 
     [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 40)]
@@ -368,7 +372,10 @@ namespace SpectrumAnalysis_native
     [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 24)]
 	struct SignalAnalyzerSettings
     {
-        long storage;
+        public double TimeStep;
+        public int WindowSize;
+        public int DataStep;
+        public int DataStart;
     }
 
     [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 56), UnsafeValueType]
@@ -386,13 +393,15 @@ namespace SpectrumAnalysis_native
     [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 144), UnsafeValueType]
 	struct SpectrumAnalyzer
     {
-        long storage;
+        public SpectrumAnalyzerSettings Settings;
     }
 
     [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 32)]
 	struct SpectrumAnalyzerSettings
     {
-        long storage;
+        public SignalAnalyzerSettings Base;
+        public SpectrumAnalysis.WindowFunctionType WindowType;
+        public SpectrumAnalysis.ComputationMethod Method;
     }
 
     [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 16)]
@@ -638,5 +647,239 @@ namespace Sobriety.Geometry.Interop.detail
     struct OpaqueBlock112E
     {
         long storage;
+    }
+}
+
+namespace cv
+{
+    /// <summary>
+    /// A 3x3 camera matrix of doubles, row by row.
+    /// </summary>
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 72), UnsafeValueType]
+    unsafe struct NativeCameraMatrix
+    {
+        public fixed double Elements[9];
+    }
+
+    /// <summary>
+    /// One row of five radial distortion coefficients.
+    /// </summary>
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 40), UnsafeValueType]
+    unsafe struct NativeRadialDistortionCoefficients
+    {
+        public fixed double Elements[5];
+    }
+}
+
+namespace dic
+{
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 112)]
+    struct IntrinsicCameraInfo
+    {
+        public cv.NativeCameraMatrix CameraMatrix;
+        public cv.NativeRadialDistortionCoefficients RadialDistortion;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 48), UnsafeValueType]
+    unsafe struct ExtrinsicCameraInfo
+    {
+        public fixed double Rotation[3];
+        public fixed double Translation[3];
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 160)]
+    struct CameraInfo
+    {
+        public IntrinsicCameraInfo Intrinsics;
+        public ExtrinsicCameraInfo Extrinsics;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 112)]
+    struct IntrinsicsDeviations
+    {
+        public cv.NativeCameraMatrix CameraMatrix;
+        public cv.NativeRadialDistortionCoefficients RadialDistortion;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 16)]
+    struct CalibrationProperties
+    {
+        public double ReprojectionError;
+        public int NumberOfTargetPositions;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 40)]
+    unsafe struct CalibrationInfo
+    {
+        public CameraInfo* Cameras;
+        public IntrinsicsDeviations* Deviations;
+        public ulong Count;
+        public CalibrationProperties Properties;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 112), UnsafeValueType]
+    unsafe struct DicImage
+    {
+        public int Rows;
+        public int Columns;
+        public byte* Data;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+    struct DeformationComputationParams
+    {
+        public double MinDimension;
+    }
+
+    /// <summary>
+    /// Starts with the affine transform of the deformation: 3 rows of 4 doubles.
+    /// </summary>
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 240), UnsafeValueType]
+    unsafe struct SurfaceDeformation
+    {
+        public fixed double Transform[12];
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 12)]
+    struct WidthDetectorOptions
+    {
+        public bool UseAnchorPointToGetPerpendicularLocation;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 168), UnsafeValueType]
+    struct WidthDetector
+    {
+        public WidthDetectorOptions Options;
+        public DicImage Image;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 24)]
+    struct PointSearcher
+    {
+        public std.NativeSearchIndex Index;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+    struct ICrackDetector
+    {
+        long storage;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+    struct ICrackAnalyzer
+    {
+        long storage;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+    struct ICrackEstimator
+    {
+        long storage;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+    struct IDeformationRecomputer
+    {
+        long storage;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+    struct IScenePointTracker
+    {
+        long storage;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+    struct ISequenceCorrelator
+    {
+        long storage;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+    struct NativeSmoothingFilter
+    {
+        long storage;
+    }
+}
+
+namespace std
+{
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 16)]
+    struct NativeGridFinderFactory
+    {
+        public byte Type;
+        public byte Method;
+        public bool TryHarder;
+        public bool Debug;
+        public float GridSpacing;
+        public int GridWidth;
+        public int GridHeight;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 16)]
+    struct NativeGridFinder
+    {
+        public NativeGridFinderFactory Factory;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+    unsafe struct NativeCameraInfoHandle
+    {
+        public dic.CameraInfo* Target;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+    unsafe struct NativeIntrinsicCameraInfoHandle
+    {
+        public dic.IntrinsicCameraInfo* Target;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+    unsafe struct NativeExtrinsicCameraInfoHandle
+    {
+        public dic.ExtrinsicCameraInfo* Target;
+    }
+
+    /// <summary>
+    /// The views of one target pose, one per camera that saw it.
+    /// </summary>
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+    struct NativeTargetView
+    {
+        public ulong CameraCount;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 16)]
+    unsafe struct NativeTargetViews
+    {
+        public NativeTargetView* Views;
+        public ulong Count;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+    unsafe struct NativePointSet
+    {
+        public dic.PointSearcher* Target;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 16)]
+    unsafe struct NativeSearchIndex
+    {
+        public Sobriety.Geometry.Point2<float>* Points;
+        public ulong Count;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 16)]
+    unsafe struct NativeOrderedPoints
+    {
+        public Sobriety.Geometry.Point3<double>?* Points;
+        public ulong Count;
+    }
+
+    [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 32)]
+    unsafe struct ElementVector
+    {
+        public SpectrumAnalysis_native.FrequencySpectrumElement* Elements;
+        public ulong Count;
     }
 }

@@ -40,6 +40,26 @@ namespace DigitalImageCorrelation.PatternFinding
             }
         }
 
+        unsafe void Free()
+        {
+            var ptr = m_native;
+            if (ptr != null)
+                Module1.delete(ptr, 8UL);
+            m_native = null;
+            IsFinilized = true;
+        }
+
+        /// <summary>
+        /// Finds the centres of the circle markers (ring-shaped dark marks) of a grayscale image.
+        /// </summary>
+        public unsafe Point2<float>[] Find(Matrix<byte> image)
+        {
+            GetNative();
+            var centres = Marks.Centres(Marks.Find(image), MarkShape.Ring);
+            GC.KeepAlive(this);
+            return centres;
+        }
+
         #region IDisposable pattern
 
         /// <summary>
