@@ -73,6 +73,7 @@ namespace DigitalImageCorrelation.Tests
         {
             var image = Draw(40, 100, Ring(15, 20, 7), Line(26, 20, 64, 20), Ring(75, 20, 7), Disc(50, 33, 4));
             AssertCentres(new MarkedLineFinder().Find(image), (15, 20), (75, 20));
+            Assert.Empty(new MarkedLineFinder().Find(Draw(40, 100, Ring(15, 20, 7), Ring(45, 20, 7), Ring(75, 20, 7))));
         }
 
         [Fact]
