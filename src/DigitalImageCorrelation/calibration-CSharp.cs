@@ -240,7 +240,7 @@ namespace DigitalImageCorrelation.Calibrations
 		/// <param name="gridSpacing">The grid spacing of e.g. the printed checkerboard grid.</param>
 		/// <param name="gridSize">Size of the grid to display.</param>
 		/// <param name="tryHarder">If true a longer computation is executed to make gridfinding more reliable.</param>
-		/// <param name="debug">The last setting of the native grid finder factory.</param>
+		/// <param name="debug">Passed on to the native grid finder factory; the five-argument overload passes false.</param>
 		internal static unsafe GridFinder Create (GridFinderType type, GridFindingMethod method, float gridSpacing, Size2<int> gridSize, bool tryHarder, bool debug)
 		{
 			std.NativeGridFinderFactory factory;
