@@ -64,12 +64,13 @@ internal partial class Module1
 	internal static unsafe delegate*<void>* __onexitbegin_app_domain;
 	internal static unsafe delegate*<void>* __onexitend_app_domain;
 	internal static ulong __exit_list_size_app_domain;
-	private static object __exit_list_lock;
-
+	/// <summary>
+	/// The list is set up once, from one thread, so there is no lock to initialise; it always
+	/// succeeds.
+	/// </summary>
 	[SecurityCritical]
 	internal static bool InitializeExitListLock()
 	{
-		__exit_list_lock = new object();
 		return true;
 	}
 
