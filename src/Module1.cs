@@ -318,7 +318,7 @@ internal partial class Module1
 
 	internal static unsafe void DestroySearchIndex(std.NativeSearchIndex* index)
 	{
-		NativeMemory.Free(index->Points);
+		Module1.delete(index->Points, index->Count * (ulong)sizeof(Point2<float>));
 		*index = default(std.NativeSearchIndex);
 	}
 
@@ -327,7 +327,7 @@ internal partial class Module1
 	 */
 	internal static unsafe void DestructDicImage(dic.DicImage* image)
 	{
-		NativeMemory.Free(image->Data);
+		Module1.delete(image->Data, (ulong)(image->Rows * image->Columns));
 		*image = default(dic.DicImage);
 	}
 
@@ -338,7 +338,7 @@ internal partial class Module1
 
 	internal static unsafe void clear(std.NativeOrderedPoints* points)
 	{
-		NativeMemory.Free(points->Points);
+		Module1.delete(points->Points, points->Count * (ulong)sizeof(Point3<double>?));
 		*points = default(std.NativeOrderedPoints);
 	}
 
@@ -412,7 +412,7 @@ internal partial class Module1
 
 	internal static unsafe void DestroyElementVector(std.ElementVector* vector)
 	{
-		NativeMemory.Free(vector->Elements);
+		Module1.delete(vector->Elements, vector->Count * 24ul);
 		*vector = default(std.ElementVector);
 	}
 }
