@@ -77,6 +77,17 @@ namespace DigitalImageCorrelation.Tests
         }
 
         [Fact]
+        public void CircleMarkerFinderFindsRingsUntilDisposed()
+        {
+            var image = Draw(40, 80, Ring(15, 12, 7), Disc(40, 20, 5), Ring(62, 25, 8));
+            var finder = new CircleMarkerFinder();
+            AssertCentres(finder.Find(image), (15, 12), (62, 25));
+            finder.Dispose();
+            Assert.True(finder.IsDisposed);
+            Assert.Throws<ObjectDisposedException>(() => finder.Find(image));
+        }
+
+        [Fact]
         public void BlankImageHasNoPattern()
         {
             Assert.Empty(new DotsFinder().Find(Draw(20, 20)));

@@ -14,6 +14,39 @@ namespace DigitalImageCorrelation.PatternFinding
     {
         internal unsafe PatternFinder* m_native;
 
+        /// <summary>
+        /// Creates a finder for circle markers.
+        /// </summary>
+        public unsafe CircleMarkerFinder()
+            : this(CircleMarkerFinder.Create())
+        {
+        }
+
+        /// <summary>
+        /// Native ctor wrapper. This exists to clean up the C++ object if its construction fails.
+        /// </summary>
+        private static unsafe PatternFinder* Create()
+        {
+            var value = (PatternFinder*)Module1.@new(8ul);
+            bool success = false;
+            PatternFinder* result;
+            try
+            {
+                if (value != null)
+                    *value = default(PatternFinder);
+                result = value;
+                success = true;
+            }
+            finally
+            {
+                if (!success)
+                {
+                    Module1.delete(value, 8ul);
+                }
+            }
+            return result;
+        }
+
         unsafe CircleMarkerFinder(PatternFinder* instance)
         {
             if (instance == null)
