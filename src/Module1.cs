@@ -165,7 +165,7 @@ internal partial class Module1
 		return &cameraInfo->Extrinsics;
 	}
 
-	private static unsafe T* Copy<T>(T* value) where T : unmanaged
+	internal static unsafe T* Copy<T>(T* value) where T : unmanaged
 	{
 		T* copy = (T*)Module1.@new((ulong)sizeof(T));
 		*copy = *value;

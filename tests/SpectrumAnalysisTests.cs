@@ -23,6 +23,8 @@ namespace DigitalImageCorrelation.Tests
             settings.DataStart = 10;
             Assert.Equal(new object[] { 0.5, 64, 2, 10 }, new object[] { settings.TimeStep, settings.WindowSize, settings.DataStep, settings.DataStart });
             Assert.Equal(new object[] { 1.0, 0, 0 }, raised);
+            settings.Dispose();
+            settings.Dispose();
         }
 
         [Fact]
@@ -67,6 +69,8 @@ namespace DigitalImageCorrelation.Tests
             clone.Method = ComputationMethod.WelchsMethod;
             clone.WindowType = WindowFunctionType.FlatTopWindow;
             Assert.NotEqual(settings, clone);
+            clone.Dispose();
+            clone.Dispose();
         }
 
         [Fact]

@@ -1,8 +1,8 @@
 /*
  * Wraps one native image for managed callers and owns it: the native instance a wrapper is built
- * from is later destructed and freed by that wrapper. GetNative and IsEmpty reach the native
- * object. Every release goes through NativeFinalize, which destructs, frees and nulls the pointer,
- * so GetNative afterwards throws ObjectDisposedException. IsDisposed records a release through
+ * from is later destructed and freed by that wrapper. IsEmpty reaches the native object through
+ * GetNative. Every release goes through NativeFinalize, which destructs, frees and nulls the pointer,
+ * so GetNative, and IsEmpty with it, afterwards throw ObjectDisposedException. IsDisposed records a release through
  * Dispose(), while IsFinilized records any run of NativeFinalize.
  */
 namespace DigitalImageCorrelation
@@ -125,7 +125,7 @@ namespace DigitalImageCorrelation
 			{
 				// Queries the native image on every read. KeepAlive keeps this wrapper reachable
 				// until the native call has returned.
-				bool result = Module1.IsDicImageEmpty (m_native);
+				bool result = Module1.IsDicImageEmpty (this.GetNative ());
 				System.GC.KeepAlive (this);
 				return result;
 			}

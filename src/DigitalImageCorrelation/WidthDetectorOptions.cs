@@ -53,7 +53,7 @@ namespace DigitalImageCorrelation
 
 				public WidthDetectorOptions Clone()
 				{
-					return new WidthDetectorOptions(m_native);
+					return new WidthDetectorOptions(Module1.Copy(GetNative()));
 				}
 
 				public bool UseAnchorPointToGetPerpendicularLocation

@@ -73,7 +73,7 @@ namespace SpectrumAnalysis
         {
             get
             {
-                var elements = Module1.GetElements((ElementVector*)m_native);
+                var elements = Module1.GetElements((ElementVector*)GetNative());
                 GC.KeepAlive(this);
                 return elements;
             }
@@ -100,6 +100,11 @@ namespace SpectrumAnalysis
             Dispose(true);
             GC.SuppressFinalize(this);
             GC.KeepAlive(this);
+        }
+
+        ~FrequencySpectrum()
+        {
+            Dispose(false);
         }
 
         #endregion

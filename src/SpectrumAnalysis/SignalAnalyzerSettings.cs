@@ -286,6 +286,7 @@ namespace SpectrumAnalysis
         unsafe internal virtual void cleanUp()
         {
             Module1.delete(m_native, 24UL);
+            m_native = null;
             GC.KeepAlive(this);
         }
     }

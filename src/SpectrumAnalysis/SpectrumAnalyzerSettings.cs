@@ -170,6 +170,8 @@ namespace SpectrumAnalysis
         unsafe internal override void cleanUp()
         {
             Module1.delete(m_nativeSpectrumSettings, 32UL);
+            m_nativeSpectrumSettings = null;
+            m_native = null;
             GC.KeepAlive(this);
         }
 

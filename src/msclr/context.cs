@@ -1,7 +1,7 @@
 /*
  * Support types for turning managed data into native form. Each holder owns one unmanaged
  * allocation and frees it on disposal. marshal_context keeps objects in _clean_up_list, and when
- * it is disposed it disposes every entry that implements IDisposable. Native pointers produced
+ * it is disposed it disposes every entry that implements IDisposable and empties the list. Native pointers produced
  * through those entries therefore stay valid only until the context is disposed.
  */
 using System;
@@ -121,6 +121,7 @@ namespace msclr.interop
 			if (_ip != IntPtr.Zero)
 			{
 				Marshal.FreeHGlobal (_ip);
+				_ip = IntPtr.Zero;
 			}
 			GC.KeepAlive (this);
 		}
@@ -175,7 +176,7 @@ namespace msclr.interop
 		}
 
 		/// <summary>
-		/// Disposes every disposable entry of the clean-up list.
+		/// Disposes every disposable entry of the clean-up list and empties it.
 		/// </summary>
 		private void dtor_impl ()
 		{
@@ -189,6 +190,7 @@ namespace msclr.interop
 					disposable.Dispose();
 				}
 			}
+			this._clean_up_list.Clear ();
 			GC.KeepAlive (this);
 		}
 
