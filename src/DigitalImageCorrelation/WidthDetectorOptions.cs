@@ -59,9 +59,9 @@ namespace DigitalImageCorrelation
 				public bool UseAnchorPointToGetPerpendicularLocation
 				{
 					[return: MarshalAs(UnmanagedType.U1)]
-					get { return *((byte*)m_native) != 0; }
+					get { return *((byte*)GetNative()) != 0; }
 					[param: MarshalAs(UnmanagedType.U1)]
-					set { *((bool*)m_native) = value; }
+					set { *((bool*)GetNative()) = value; }
 				}
 
 				public override string ToString()

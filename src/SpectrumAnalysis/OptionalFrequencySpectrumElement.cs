@@ -61,7 +61,7 @@ namespace SpectrumAnalysis
             IsFinilized = true;
         }
 
-        public unsafe double Frequency { get { return *(double*)m_native; } }
+        public unsafe double Frequency { get { return *(double*)GetNative(); } }
 
         #region IDisposable pattern
 
