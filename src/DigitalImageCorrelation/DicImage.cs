@@ -1,9 +1,10 @@
 /*
  * Wraps one native image for managed callers and owns it: the native instance a wrapper is built
  * from is later destructed and freed by that wrapper. IsEmpty reaches the native object through
- * GetNative. Every release goes through NativeFinalize, which destructs, frees and nulls the pointer,
- * so GetNative, and IsEmpty with it, afterwards throw ObjectDisposedException. IsDisposed records a release through
- * Dispose(), while IsFinilized records any run of NativeFinalize.
+ * GetNative. Every release goes through NativeFinalize, which destructs, frees and nulls the
+ * pointer, so GetNative, and IsEmpty with it, afterwards throw ObjectDisposedException.
+ * IsDisposed records a release through Dispose(), while IsFinilized records any run of
+ * NativeFinalize.
  */
 namespace DigitalImageCorrelation
 {

@@ -1,8 +1,8 @@
 /*
  * Support types for turning managed data into native form. Each holder owns one unmanaged
  * allocation and frees it on disposal. marshal_context keeps objects in _clean_up_list, and when
- * it is disposed it disposes every entry that implements IDisposable and empties the list. Native pointers produced
- * through those entries therefore stay valid only until the context is disposed.
+ * it is disposed it disposes every entry that implements IDisposable and empties the list. Native
+ * pointers produced through those entries therefore stay valid only until the context is disposed.
  */
 using System;
 using System.Collections.Generic;
