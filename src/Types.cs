@@ -318,7 +318,7 @@ struct OpaqueBlock8
     long storage;
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
 	[NativeCppClass, StructLayout(LayoutKind.Sequential, Size=8)]
 	struct LanguageSupport

@@ -7,7 +7,7 @@ using System.Runtime.Serialization;
 using System.Security;
 using System.Security.Permissions;
 
-namespace b
+namespace CrtImplementationDetails
 {
     [Serializable]
     class ModuleLoadException
