@@ -112,12 +112,12 @@ internal partial class Module1
 		*value = default(std.NativeValue);
 	}
 
-	internal static unsafe void bch(std.NativeValue2* destination, std.NativeValue2* source)
+	internal static unsafe void CopyNativeValue2(std.NativeValue2* destination, std.NativeValue2* source)
 	{
 		*destination = *source;
 	}
 
-	internal static unsafe void bcg(std.NativeValue2* value)
+	internal static unsafe void DestroyNativeValue2(std.NativeValue2* value)
 	{
 		*value = default(std.NativeValue2);
 	}
@@ -366,7 +366,7 @@ internal partial class Module1
 		return settings;
 	}
 
-	internal static unsafe SpectrumAnalysis_native.AdvancedNdftAnalyzer* bbo(SpectrumAnalysis_native.AdvancedNdftAnalyzer* analyzer, int numberOfAnalyzedPhases)
+	internal static unsafe SpectrumAnalysis_native.AdvancedNdftAnalyzer* ConstructAdvancedNdftAnalyzer(SpectrumAnalysis_native.AdvancedNdftAnalyzer* analyzer, int numberOfAnalyzedPhases)
 	{
 		*analyzer = default(SpectrumAnalysis_native.AdvancedNdftAnalyzer);
 		analyzer->Base.Size = 40ul;
@@ -384,19 +384,19 @@ internal partial class Module1
 	/// <summary>
 	/// Step between the frequencies measured in a window of WindowSize samples taken TimeStep apart.
 	/// </summary>
-	internal static unsafe double bby(SpectrumAnalysis_native.SpectrumAnalyzer* analyzer)
+	internal static unsafe double MeasuredFrequenciesStep(SpectrumAnalysis_native.SpectrumAnalyzer* analyzer)
 	{
 		return 1.0 / (analyzer->Settings.Base.WindowSize * analyzer->Settings.Base.TimeStep);
 	}
 
-	internal static unsafe double bbz(SpectrumAnalysis_native.SpectrumAnalyzer* analyzer)
+	internal static unsafe double MinMeasuredFrequency(SpectrumAnalysis_native.SpectrumAnalyzer* analyzer)
 	{
-		return bby(analyzer);
+		return MeasuredFrequenciesStep(analyzer);
 	}
 
-	internal static unsafe double bca(SpectrumAnalysis_native.SpectrumAnalyzer* analyzer)
+	internal static unsafe double MaxMeasuredFrequency(SpectrumAnalysis_native.SpectrumAnalyzer* analyzer)
 	{
-		return (analyzer->Settings.Base.WindowSize / 2) * bby(analyzer);
+		return (analyzer->Settings.Base.WindowSize / 2) * MeasuredFrequenciesStep(analyzer);
 	}
 
 	/// <summary>

@@ -45,7 +45,7 @@ namespace SpectrumAnalysis
 			{
 				if (value != null)
 				{
-					result = Module1.bbo(value, numberOfAnalyzedPhases);
+					result = Module1.ConstructAdvancedNdftAnalyzer(value, numberOfAnalyzedPhases);
 					success = true;
 				}
 				else

@@ -43,7 +43,7 @@ namespace SpectrumAnalysis
         }
 
         /// <summary>Releases the C++ instance once.</summary>
-        private unsafe void bvw()
+        private unsafe void NativeFinalize()
         {
             var ptr = this.m_native;
             if (ptr != null)
@@ -56,7 +56,7 @@ namespace SpectrumAnalysis
         /// <summary>Destructor implementation.</summary>
         private void ReferenceToDestructorMethod()
         {
-	        this.bvw();
+	        this.NativeFinalize();
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace SpectrumAnalysis
         /// </summary>
         public unsafe double MaxMeasuredFrequency { get {
             var self = this.m_native;
-	        var returnValue = Module1.bca(self);
+	        var returnValue = Module1.MaxMeasuredFrequency(self);
 	        GC.KeepAlive(this);
 	        return returnValue;
         } }
@@ -74,7 +74,7 @@ namespace SpectrumAnalysis
         /// </summary>
         public unsafe double MinMeasuredFrequency { get {
             var self = this.m_native;
-	        var returnValue = Module1.bbz(self);
+	        var returnValue = Module1.MinMeasuredFrequency(self);
 	        GC.KeepAlive(this);
 	        return returnValue;
         } }
@@ -84,7 +84,7 @@ namespace SpectrumAnalysis
         /// </summary>
         public unsafe double MeasuredFrequenciesStep { get {
             var self = this.m_native;
-	        var returnValue = Module1.bby(self);
+	        var returnValue = Module1.MeasuredFrequenciesStep(self);
 	        GC.KeepAlive(this);
 	        return returnValue;
         } }

@@ -16,14 +16,14 @@ namespace std
         {
 	        if (dst != null)
 			{
-				Module1.bch(dst, src);
+				Module1.CopyNativeValue2(dst, src);
 			}
         }
 
 		[SpecialName]
         public static void Destroy(NativeValue2* placeholder )
         {
-	        Module1.bcg(placeholder);
+	        Module1.DestroyNativeValue2(placeholder);
         }
 
 		long storage;
