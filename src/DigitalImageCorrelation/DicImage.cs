@@ -33,7 +33,7 @@ namespace DigitalImageCorrelation
 		{
 			
 			// Ownership passes to this wrapper, so the caller must not free instance afterwards.
-			if (instance == (null))
+			if (instance == null)
 				throw new System.ArgumentNullException ("instance");
 			
 			m_native = instance;
@@ -46,7 +46,7 @@ namespace DigitalImageCorrelation
 		internal unsafe dic.DicImage* GetNative ()
 		{
 			dic.DicImage* result = m_native;
-			if (result == (null))
+			if (result == null)
 				throw new System.ObjectDisposedException ("DicImage");
 			return result;
 		}
@@ -55,7 +55,7 @@ namespace DigitalImageCorrelation
 		{
 			// Only a first Dispose() on a live image sets IsDisposed; repeated calls find the
 			// pointer null and do nothing.
-			if (m_native != (null))
+			if (m_native != null)
 			{
 				this.NativeFinalize ();
 				m_destroyCalled = true;
@@ -98,21 +98,14 @@ namespace DigitalImageCorrelation
 
 		private unsafe void NativeFinalize ()
 		{
-			dic.DicImage* _nptr;
-					
-			_nptr = m_native;
-			if (_nptr != (null))
+			if (m_native != null)
 			{
-							
-				dic.DicImage* _disposed;
-								
 				// The image is destructed before its raw storage is freed with this type's byte
 				// count. The pointer is then cleared, so a repeated call frees nothing.
-				_disposed = _nptr;
-				Module1.DestructDicImage (_disposed);
-				Module1.@delete ((void*)_disposed, 112ul);
+				Module1.DestructDicImage (m_native);
+				Module1.@delete (m_native, 112ul);
 			}
-			m_native = (null);
+			m_native = null;
 			m_finalized = true;
 		}
 
@@ -139,10 +132,10 @@ namespace DigitalImageCorrelation
 		/// For more details, please refer to the respective C++ documentation.
 		/// </remarks>
 		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
-		protected virtual void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 		{
 			// true comes from Dispose() and also sets IsDisposed; false only finalizes.
-			if (A_0)
+			if (disposing)
 			{
 				this.nDestruct ();
 			}
@@ -160,7 +153,7 @@ namespace DigitalImageCorrelation
 		/// </remarks>
 		public void Dispose ()
 		{
-			this.Dispose ((true));
+			this.Dispose (true);
 			System.GC.SuppressFinalize (this);
 			System.GC.KeepAlive (this);
 		}

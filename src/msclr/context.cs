@@ -49,7 +49,7 @@ namespace msclr.interop
 		/// </summary>
 		private unsafe void dtor_impl()
 		{
-			Module1.FreeNativeBuffer((void*)_ptr);
+			Module1.FreeNativeBuffer(_ptr);
 			GC.KeepAlive(this);
 		}
 
@@ -60,12 +60,12 @@ namespace msclr.interop
 		/// For more details, please refer to the respective C++ documentation.
 		/// </remarks>
 		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
-		protected virtual unsafe void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		protected virtual unsafe void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 		{
 			// Both branches free the same buffer; the true branch does inline what dtor_impl does.
-			if (A_0)
+			if (disposing)
 			{
-				Module1.FreeNativeBuffer((void*)_ptr);
+				Module1.FreeNativeBuffer(_ptr);
 				GC.KeepAlive(this);
 			}
 			else
@@ -82,7 +82,7 @@ namespace msclr.interop
 		/// </remarks>
 		public void Dispose ()
 		{
-			this.Dispose ((true));
+			this.Dispose (true);
 			GC.SuppressFinalize (this);
 			GC.KeepAlive (this);
 		}
@@ -133,10 +133,10 @@ namespace msclr.interop
 		/// For more details, please refer to the respective C++ documentation.
 		/// </remarks>
 		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
-		protected virtual void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 		{
 			// Either argument frees the string.
-			if (A_0)
+			if (disposing)
 			{
 				this.dtor_impl ();
 			}
@@ -154,7 +154,7 @@ namespace msclr.interop
 		/// </remarks>
 		public void Dispose ()
 		{
-			this.Dispose ((true));
+			this.Dispose (true);
 			GC.SuppressFinalize (this);
 			GC.KeepAlive (this);
 		}
@@ -200,10 +200,10 @@ namespace msclr.interop
 		/// <remarks>
 		/// For more details, please refer to the respective C++ documentation.
 		/// </remarks>
-		protected virtual void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 		{
 			// With false nothing happens, so entries are released only through Dispose().
-			if (A_0)
+			if (disposing)
 			{
 				this.dtor_impl ();
 			}
@@ -217,7 +217,7 @@ namespace msclr.interop
 		/// </remarks>
 		public void Dispose ()
 		{
-			this.Dispose ((true));
+			this.Dispose (true);
 			GC.SuppressFinalize (this);
 			GC.KeepAlive (this);
 		}

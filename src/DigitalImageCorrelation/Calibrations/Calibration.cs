@@ -111,7 +111,7 @@ namespace DigitalImageCorrelation.Calibrations
 			finally
 			{
 				if (!constructed)
-					Module1.@delete ((void*)memory, 16ul);
+					Module1.@delete (memory, 16ul);
 			}
 			m_native = created;
 			// Keeps this object reachable until the native pointer has been stored.
@@ -128,7 +128,7 @@ namespace DigitalImageCorrelation.Calibrations
 			
 			// The wrapper takes ownership of instance, because NativeFinalize later destructs and
 			// deletes it. The caller must not free it or hand it to a second wrapper.
-			if (instance == (null))
+			if (instance == null)
 				throw new ArgumentNullException ("instance");
 			
 			m_native = instance;
@@ -143,7 +143,7 @@ namespace DigitalImageCorrelation.Calibrations
 			// A null pointer means either that disposal ran or that construction produced nothing;
 			// both cases are reported as disposed.
 			std.NativeGridFinder* result = m_native;
-			if (result == (null))
+			if (result == null)
 				throw new ObjectDisposedException ("GridFinder");
 			return result;
 		}
@@ -152,7 +152,7 @@ namespace DigitalImageCorrelation.Calibrations
 		{
 			// Only the first Dispose() on a live instance marks IsDisposed. Later calls find
 			// m_native null and change nothing.
-			if (m_native != (null))
+			if (m_native != null)
 			{
 				this.NativeFinalize ();
 				m_destroyCalled = true;
@@ -197,24 +197,17 @@ namespace DigitalImageCorrelation.Calibrations
 
 		private unsafe void NativeFinalize ()
 		{
-			std.NativeGridFinder* _nptr;
-					
-			_nptr = m_native;
-			if (_nptr != (null))
+			if (m_native != null)
 			{
-							
-				std.NativeGridFinder* _disposed;
-								
 				// The object is destructed first and its raw storage freed second, with the byte
 				// count the private constructor allocated. This mirrors the
 				// allocate-then-construct order.
-				_disposed = _nptr;
-				Module1.DestructNativeGridFinder (_disposed);
-				Module1.@delete ((void*)_disposed, 16ul);
+				Module1.DestructNativeGridFinder (m_native);
+				Module1.@delete (m_native, 16ul);
 			}
 			// Clearing the pointer makes any later call skip the release, so calling this twice
 			// never frees twice.
-			m_native = (null);
+			m_native = null;
 			m_finalized = true;
 		}
 
@@ -261,11 +254,11 @@ namespace DigitalImageCorrelation.Calibrations
 		/// For more details, please refer to the respective C++ documentation.
 		/// </remarks>
 		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
-		protected virtual void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 		{
 			// true comes from Dispose() and goes through nDestruct, so IsDisposed is recorded.
 			// false frees through NativeFinalize without setting that flag.
-			if (A_0)
+			if (disposing)
 			{
 				this.nDestruct ();
 			}
@@ -285,7 +278,7 @@ namespace DigitalImageCorrelation.Calibrations
 		{
 			// Suppressing finalization after the release keeps the finalization path from running
 			// again for an object that is already released.
-			this.Dispose ((true));
+			this.Dispose (true);
 			GC.SuppressFinalize (this);
 			GC.KeepAlive (this);
 		}
@@ -604,31 +597,28 @@ namespace DigitalImageCorrelation
 		public unsafe dic.IntrinsicCameraInfo* GetNative ()
 		{
 			dic.IntrinsicCameraInfo* nptr = m_native;
-			if (((nptr) == ((dic.IntrinsicCameraInfo*)global::System.IntPtr.Zero.ToPointer())))
+			if (nptr == null)
 				throw new ObjectDisposedException("Wrapped native instance was already deleted.");
 			return nptr;
 		}
 
 		private unsafe void NativeFinalize ()
 		{
-			dic.IntrinsicCameraInfo* _nptr0;
-						
-			_nptr0 = m_native;
-			if (_nptr0 != (null))
+			if (m_native != null)
 			{
 				// Frees the storage with this type's fixed byte count; the pointer is cleared
 				// afterwards, so a repeated call frees nothing.
-				Module1.@delete ((void*)_nptr0, 112ul);
+				Module1.@delete (m_native, 112ul);
 			}
-			m_native = (null);
+			m_native = null;
 		}
 
 		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
-		protected virtual unsafe void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		protected virtual unsafe void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 		{
 			// Both branches end in NativeFinalize. The null check on the true branch only skips a
 			// call that would do nothing anyway.
-			if (A_0)
+			if (disposing)
 			{
 				if (m_native != null)
 				{
@@ -644,7 +634,7 @@ namespace DigitalImageCorrelation
 		{
 			// After the first call m_native is null, so later Dispose calls do nothing and
 			// GetNative throws.
-			this.Dispose ((true));
+			this.Dispose (true);
 			GC.SuppressFinalize (this);
 			GC.KeepAlive (this);
 		}
@@ -689,29 +679,26 @@ namespace DigitalImageCorrelation
 		public unsafe dic.ExtrinsicCameraInfo* GetNative ()
 		{
 			dic.ExtrinsicCameraInfo* nptr = m_native;
-			if (((nptr) == ((dic.ExtrinsicCameraInfo*)global::System.IntPtr.Zero.ToPointer())))
+			if (nptr == null)
 				throw new ObjectDisposedException("Wrapped native instance was already deleted.");
 			return nptr;
 		}
 
 		private unsafe void NativeFinalize ()
 		{
-			dic.ExtrinsicCameraInfo* _nptr0;
-						
-			_nptr0 = m_native;
-			if (_nptr0 != (null))
+			if (m_native != null)
 			{
 				// Same release pattern as IntrinsicCameraInfoWrapper, with this type's own byte
 				// count.
-				Module1.@delete ((void*)_nptr0, 48ul);
+				Module1.@delete (m_native, 48ul);
 			}
-			m_native = (null);
+			m_native = null;
 		}
 
 		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
-		protected virtual unsafe void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		protected virtual unsafe void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				if (m_native != null)
 				{
@@ -725,7 +712,7 @@ namespace DigitalImageCorrelation
 		}
 		public void Dispose ()
 		{
-			this.Dispose ((true));
+			this.Dispose (true);
 			GC.SuppressFinalize (this);
 			GC.KeepAlive (this);
 		}
@@ -813,29 +800,26 @@ namespace DigitalImageCorrelation
 		public unsafe dic.CameraInfo* GetNative ()
 		{
 			dic.CameraInfo* nptr = m_native;
-			if (((nptr) == ((dic.CameraInfo*)global::System.IntPtr.Zero.ToPointer())))
+			if (nptr == null)
 				throw new ObjectDisposedException("Wrapped native instance was already deleted.");
 			return nptr;
 		}
 
 		private unsafe void NativeFinalize ()
 		{
-			dic.CameraInfo* _nptr0;
-						
-			_nptr0 = m_native;
-			if (_nptr0 != (null))
+			if (m_native != null)
 			{
 				// Same release pattern as the other wrappers, with this type's byte count; after
 				// it the stored pointer is null.
-				Module1.@delete ((void*)_nptr0, 160ul);
+				Module1.@delete (m_native, 160ul);
 			}
-			m_native = (null);
+			m_native = null;
 		}
 
 		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
-		protected virtual unsafe void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		protected virtual unsafe void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				if (m_native != null)
 				{
@@ -849,7 +833,7 @@ namespace DigitalImageCorrelation
 		}
 		public void Dispose ()
 		{
-			this.Dispose ((true));
+			this.Dispose (true);
 			GC.SuppressFinalize (this);
 			GC.KeepAlive (this);
 		}

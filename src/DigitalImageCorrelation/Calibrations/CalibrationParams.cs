@@ -233,20 +233,17 @@ namespace DigitalImageCorrelation
 
 		private unsafe void NativeFinalize ()
 		{
-			std.NativeTargetViews* _nptr0;
-
-			_nptr0 = m_native;
-			if (_nptr0 != (null))
+			if (m_native != null)
 			{
-				Module1.@delete ((void*)_nptr0, 16ul);
+				Module1.@delete (m_native, 16ul);
 			}
-			m_native = (null);
+			m_native = null;
 		}
 
 		[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
-		protected virtual unsafe void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+		protected virtual unsafe void Dispose ([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				if (m_native != null)
 				{
@@ -260,7 +257,7 @@ namespace DigitalImageCorrelation
 		}
 		public void Dispose ()
 		{
-			this.Dispose ((true));
+			this.Dispose (true);
 			GC.SuppressFinalize (this);
 			GC.KeepAlive (this);
 		}
