@@ -23,11 +23,10 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static unsafe int _initatexit_app_domain()
 	{
-		bool flag = true;
 		// Storage is set up only when the lock initialisation reports true. Begin and end start
 		// equal, which marks an empty list with room for 32 entries. The method returns 1 either
 		// way.
-		if (Module1.InitializeExitListLock() == flag)
+		if (Module1.InitializeExitListLock())
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(256);
 			__onexitbegin_app_domain = (delegate*<void>*)Module1.EncodePointer(intPtr.ToPointer());

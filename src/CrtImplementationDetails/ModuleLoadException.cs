@@ -67,15 +67,9 @@ namespace CrtImplementationDetails
 
         public override string ToString()
         {
-            string result1 = this.InnerException == null ? String.Empty : this.InnerException.ToString();
-            string result2 = this.NestedException == null ? String.Empty : this.NestedException.ToString();
-		    var array1 = new object[] { 
-			    this.GetType(),
-			    this.Message ?? String.Empty, 
-			    result1 ?? String.Empty, 
-			    result2 ?? String.Empty
-		    };
-		    var result = String.Format(formatString, array1);
+            string inner = this.InnerException == null ? String.Empty : this.InnerException.ToString();
+            string nested = this.NestedException == null ? String.Empty : this.NestedException.ToString();
+		    var result = String.Format(formatString, this.GetType(), this.Message ?? String.Empty, inner, nested);
 		    GC.KeepAlive(this);
 
 		    return result;

@@ -10,12 +10,12 @@ namespace DigitalImageCorrelation
 
         internal unsafe void ToNative(dic.DeformationComputationParams* native)
         {
-            *(double*)native = MinDimension;
+            native->MinDimension = MinDimension;
         }
 
         internal unsafe dic.DeformationComputationParams* WriteNativeTo(dic.DeformationComputationParams* target)
         {
-            *(double*)target = MinDimension;
+            target->MinDimension = MinDimension;
             return target;
         }
     }

@@ -37,9 +37,8 @@ namespace DigitalImageCorrelation
             dic.PointSearcher* nativePtr = m_nativePtr;
             if (nativePtr != null)
             {
-                dic.PointSearcher* ptr = nativePtr;
-                Module1.DestroySearchIndex((std.NativeSearchIndex*)ptr);
-                Module1.delete(ptr, 24uL);
+                Module1.DestroySearchIndex(&nativePtr->Index);
+                Module1.delete(nativePtr, 24uL);
             }
             m_nativePtr = null;
         }

@@ -49,9 +49,8 @@ namespace DigitalImageCorrelation
             NativeOrderedPoints* value = m_native;
             if (value != null)
             {
-                NativeOrderedPoints* ptr = value;
-                Module1.clear(ptr);
-                Module1.delete(ptr, 16uL);
+                Module1.clear(value);
+                Module1.delete(value, 16uL);
             }
             m_native = null;
             IsFinilized = true;

@@ -45,9 +45,8 @@ namespace DigitalImageCorrelation
             NativeWidthDetector* value = m_native;
             if (value != null)
             {
-                NativeWidthDetector* ptr = value;
-                Module1.clean_up(ptr);
-                Module1.delete(ptr, 168uL);
+                Module1.clean_up(value);
+                Module1.delete(value, 168uL);
             }
             m_native = null;
             IsFinilized = true;

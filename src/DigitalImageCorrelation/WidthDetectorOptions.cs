@@ -59,9 +59,9 @@ namespace DigitalImageCorrelation
 				public bool UseAnchorPointToGetPerpendicularLocation
 				{
 					[return: MarshalAs(UnmanagedType.U1)]
-					get { return *((byte*)GetNative()) != 0; }
+					get { return GetNative()->UseAnchorPointToGetPerpendicularLocation; }
 					[param: MarshalAs(UnmanagedType.U1)]
-					set { *((bool*)GetNative()) = value; }
+					set { GetNative()->UseAnchorPointToGetPerpendicularLocation = value; }
 				}
 
 				public override string ToString()

@@ -147,15 +147,10 @@ namespace SpectrumAnalysis
                     for (int j = validStarts[i]; j <= validEnds[i]; ++j)
                     {
                         if (data[i][j].HasValue)
-                        {
-                            double value = data[i][j].Value;
-                            var point = new Point2<double>(valuesX[j], value);
-                            tempData.Add(point);
-                        }
+                            tempData.Add(new Point2<double>(valuesX[j], data[i][j].Value));
                     }
 
-                    var resultEntry = tempData.ToArray();
-                    result[i] = resultEntry;
+                    result[i] = tempData.ToArray();
                 }
             }
 

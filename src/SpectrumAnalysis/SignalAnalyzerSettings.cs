@@ -20,15 +20,15 @@ namespace SpectrumAnalysis
 
         public unsafe SignalAnalyzerSettings()
         {
-            var flag = false;
+            var success = false;
             try
             {
                 m_native = createNative();
-                flag = true;
+                success = true;
             }
             finally
             {
-                if (!flag)
+                if (!success)
                 {
                     base.Dispose(true);
                 }
@@ -50,25 +50,25 @@ namespace SpectrumAnalysis
             return result;
         }
 
-        protected void raise_TimeStepChanged(double value0)
+        protected void raise_TimeStepChanged(double previousValue)
         {
             var handler = TimeStepChanged;
             if (handler != null)
-                handler(value0);
+                handler(previousValue);
         }
 
-        protected void raise_WindowSizeChanged(int value0)
+        protected void raise_WindowSizeChanged(int previousValue)
         {
             var handler = WindowSizeChanged;
             if (handler != null)
-                handler(value0);
+                handler(previousValue);
         }
 
-        protected void raise_DataStartChanged(int value0)
+        protected void raise_DataStartChanged(int previousValue)
         {
             var handler = DataStartChanged;
             if (handler != null)
-                handler(value0);
+                handler(previousValue);
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace SpectrumAnalysis
         {
             get
             {
-                var result = *(double*)(m_native);
+                var result = m_native->TimeStep;
                 GC.KeepAlive(this);
                 return result;
             }
@@ -190,8 +190,7 @@ namespace SpectrumAnalysis
         {
             if (obj != null)
             {
-                var type = obj.GetType();
-                if (GetType() == type)
+                if (GetType() == obj.GetType())
                 {
                     var signalAnalyzerSettings = (SignalAnalyzerSettings)obj;
                     if (DataLength == signalAnalyzerSettings.DataLength &&
@@ -211,9 +210,8 @@ namespace SpectrumAnalysis
 
         public override int GetHashCode()
         {
-            var timeStep = TimeStep;
             return DataLength.GetHashCode() * 3 +
-                timeStep.GetHashCode() * 5 +
+                TimeStep.GetHashCode() * 5 +
                 WindowSize.GetHashCode() * 7 +
                 DataStep.GetHashCode() * 11 +
                 DataStart.GetHashCode() * 13 + 17;
@@ -247,24 +245,24 @@ namespace SpectrumAnalysis
         unsafe internal virtual global::SpectrumAnalysis_native.SignalAnalyzerSettings* createNative()
         {
             var value = (global::SpectrumAnalysis_native.SignalAnalyzerSettings*)Module1.@new(24UL);
-            var flag = false;
+            var success = false;
             global::SpectrumAnalysis_native.SignalAnalyzerSettings* result;
             try
             {
                 if (value != null)
                 {
                     result = Module1.ConstructSignalAnalyzerSettings(value);
-                    flag = true;
+                    success = true;
                 }
                 else
                 {
                     result = null;
-                    flag = true;
+                    success = true;
                 }
             }
             finally
             {
-                if (!flag)
+                if (!success)
                 {
                     Module1.delete(value, 24UL);
                 }

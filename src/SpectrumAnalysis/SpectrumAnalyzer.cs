@@ -63,8 +63,7 @@ namespace SpectrumAnalysis
         /// Gets the highest measured frequency.
         /// </summary>
         public unsafe double MaxMeasuredFrequency { get {
-            var self = this.m_native;
-	        var returnValue = Module1.MaxMeasuredFrequency(self);
+	        var returnValue = Module1.MaxMeasuredFrequency(this.m_native);
 	        GC.KeepAlive(this);
 	        return returnValue;
         } }
@@ -73,8 +72,7 @@ namespace SpectrumAnalysis
         /// Gets the lowest measured frequency.
         /// </summary>
         public unsafe double MinMeasuredFrequency { get {
-            var self = this.m_native;
-	        var returnValue = Module1.MinMeasuredFrequency(self);
+	        var returnValue = Module1.MinMeasuredFrequency(this.m_native);
 	        GC.KeepAlive(this);
 	        return returnValue;
         } }
@@ -83,8 +81,7 @@ namespace SpectrumAnalysis
         /// Gets the step between measured frequencies.
         /// </summary>
         public unsafe double MeasuredFrequenciesStep { get {
-            var self = this.m_native;
-	        var returnValue = Module1.MeasuredFrequenciesStep(self);
+	        var returnValue = Module1.MeasuredFrequenciesStep(this.m_native);
 	        GC.KeepAlive(this);
 	        return returnValue;
         } }

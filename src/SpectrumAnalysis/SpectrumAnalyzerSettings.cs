@@ -15,15 +15,15 @@ namespace SpectrumAnalysis
 
         public unsafe SpectrumAnalyzerSettings()
         {
-            var flag = false;
+            var success = false;
             try
             {
                 m_nativeSpectrumSettings = (global::SpectrumAnalysis_native.SpectrumAnalyzerSettings*)m_native;
-                flag = true;
+                success = true;
             }
             finally
             {
-                if (!flag)
+                if (!success)
                 {
                     base.Dispose(true);
                 }
@@ -90,8 +90,7 @@ namespace SpectrumAnalysis
         {
             if (obj != null)
             {
-                var type = obj.GetType();
-                if (GetType() == type)
+                if (GetType() == obj.GetType())
                 {
                     var spectrumAnalyzerSettings = (SpectrumAnalyzerSettings)obj;
                     if (base.Equals(spectrumAnalyzerSettings) &&
@@ -142,24 +141,24 @@ namespace SpectrumAnalysis
         unsafe internal override global::SpectrumAnalysis_native.SignalAnalyzerSettings* createNative()
         {
             var value = (global::SpectrumAnalysis_native.SpectrumAnalyzerSettings*)Module1.@new(32UL);
-            var flag = false;
+            var success = false;
             global::SpectrumAnalysis_native.SpectrumAnalyzerSettings* result;
             try
             {
                 if (value != null)
                 {
                     result = Module1.ConstructSpectrumAnalyzerSettings(value);
-                    flag = true;
+                    success = true;
                 }
                 else
                 {
                     result = null;
-                    flag = true;
+                    success = true;
                 }
             }
             finally
             {
-                if (!flag)
+                if (!success)
                 {
                     Module1.delete(value, 32UL);
                 }

@@ -353,13 +353,7 @@ namespace DigitalImageCorrelation.Calibrations
 			// argument {4} so it can start both lines. Example: prefix "  ", focal lengths
 			// 1234.567 and 1230 and centre 640, 480 give "  Focal length:    1234.57 \t1230.00\n
 			// Principal point: 640.00 \t480.00\n".
-			object[] values = new object[5];
-			values[0] = this.FocalLengthX.ToString ("F2");
-			values[1] = this.FocalLengthY.ToString ("F2");
-			values[2] = this.CenterX.ToString ("F2");
-			values[3] = this.CenterY.ToString ("F2");
-			values[4] = linePrefix;
-			string result = string.Format ("{4}Focal length:    {0} \t{1}\n{4}Principal point: {2} \t{3}\n", values);
+			string result = string.Format ("{4}Focal length:    {0} \t{1}\n{4}Principal point: {2} \t{3}\n", this.FocalLengthX.ToString ("F2"), this.FocalLengthY.ToString ("F2"), this.CenterX.ToString ("F2"), this.CenterY.ToString ("F2"), linePrefix);
 			GC.KeepAlive (this);
 			return result;
 		}
@@ -487,12 +481,7 @@ namespace DigitalImageCorrelation.Calibrations
 		{
 			// Uses four decimals on a single line with no trailing newline, unlike CameraMatrix.
 			// For example, K1 = -0.123456 prints as -0.1235.
-			object[] values = new object[4];
-			values[0] = this.K1.ToString ("F4");
-			values[1] = this.K2.ToString ("F4");
-			values[2] = this.K3.ToString ("F4");
-			values[3] = linePrefix;
-			string result = string.Format ("{3}Radial distortions:   {0} \t{1} \t{2}", values);
+			string result = string.Format ("{3}Radial distortions:   {0} \t{1} \t{2}", this.K1.ToString ("F4"), this.K2.ToString ("F4"), this.K3.ToString ("F4"), linePrefix);
 			GC.KeepAlive (this);
 			return result;
 		}
@@ -975,11 +964,9 @@ namespace DigitalImageCorrelation.Calibrations
 			{
 				// Index i is passed as uint, so camera 0's info and deviations come from native
 				// index 0, camera 1's from index 1, and so on.
-				CameraInfo camInfo = new CameraInfo (Module1.CameraInfoAt (native, (uint)i));
-				this.Cameras[i] = camInfo;
+				this.Cameras[i] = new CameraInfo (Module1.CameraInfoAt (native, (uint)i));
 				
-				IntrinsicsDeviations intrDev = new IntrinsicsDeviations (Module1.IntrinsicsDeviationsAt (native, (uint)i));
-				this.Deviations[i] = intrDev;
+				this.Deviations[i] = new IntrinsicsDeviations (Module1.IntrinsicsDeviationsAt (native, (uint)i));
 			}
 			// Properties is read once for the whole run, not once per camera.
 			this.Properties = new CalibrationProperties (Module1.CalibrationInfoProperties (native));

@@ -179,7 +179,7 @@ namespace DigitalImageCorrelation.Calibrations
 			public unsafe uint Cameras {
 				get
 				{
-					int result;
+					uint result;
 					// With no poses there is no first view to ask, so 0 is returned without
 					// touching the native views. Otherwise only the first view's camera count is
 					// read; for example, 5 poses each seen by 2 cameras give 2.
@@ -191,11 +191,11 @@ namespace DigitalImageCorrelation.Calibrations
 					{
 						std.NativeTargetViews* self = m_wrapper.GetNative ();
 						GC.KeepAlive (this);
-						// The count is cast to int here and to uint on return.
-						result = (int)Module1.ViewCameraCount (Module1.FirstTargetView (self));
+						// The native count is narrowed to uint.
+						result = (uint)Module1.ViewCameraCount (Module1.FirstTargetView (self));
 					}
 					GC.KeepAlive (this);
-					return (uint)result;
+					return result;
 				}
 			}
 
